@@ -1,0 +1,17 @@
+namespace Talrelia.SystemManager.HandsetManager.View
+{
+    using Talrelia.SystemManager.HandsetManager.ViewModel;
+
+    /// <summary>
+    /// This provides public access to the methods of the SetRadioChannel class.
+    /// Always use an interface for views.
+    /// </summary>
+    public interface ISetRadioChannelView
+    {
+        /// <summary>
+        /// Gets or sets the view model.
+        /// </summary>
+        /// <value>the view model.</value>
+        ISetRadioChannelViewModel ViewModel { get; set; }
+    }
+}
