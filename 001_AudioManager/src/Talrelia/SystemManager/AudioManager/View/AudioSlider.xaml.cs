@@ -14,8 +14,8 @@ namespace Talrelia.SystemManager.AudioManager.View
         }
 
         /// <summary>
-        /// Registered under the names Maximum, Minimum, Ticks and Value, but the CLR properties
-        /// below are auto-properties that never call GetValue or SetValue.
+        /// Registered under the names Maximum, Minimum, Ticks and Value; the CLR properties below
+        /// read and write these dependency properties, which the bindings use.
         /// </summary>
         public static readonly DependencyProperty MaxProperty = 
             DependencyProperty.Register("Maximum", typeof (int), typeof (AudioSlider));
@@ -34,22 +34,26 @@ namespace Talrelia.SystemManager.AudioManager.View
 
         public int Maximum
         {
-            get; set;
+            get { return (int)GetValue(MaxProperty); }
+            set { SetValue(MaxProperty, value); }
         }
 
         public int Minimum
         {
-            get; set;
+            get { return (int)GetValue(MinProperty); }
+            set { SetValue(MinProperty, value); }
         }
 
         public string Ticks
         {
-            get; set;
+            get { return (string)GetValue(TicksProperty); }
+            set { SetValue(TicksProperty, value); }
         }
 
         public int Value
         {
-            get; set;
+            get { return (int)GetValue(ValueProperty); }
+            set { SetValue(ValueProperty, value); }
         }
     }
 }

@@ -221,8 +221,8 @@ namespace Talrelia.SystemManager.AudioManager.ViewModel
         }
 
         /// <summary>
-        /// Maps slider Minimum..Maximum onto the handset scale -5..29, truncating. With 0..10: 5
-        /// gives -5 + (int)(35*5/10) = 12, and 10 gives 30, one past 29.
+        /// Maps slider Minimum..Maximum onto the handset scale -5..29, truncating. With 0..10: 0
+        /// gives -5, 5 gives -5 + (int)(34*5/10) = 12, and 10 gives 29.
         /// </summary>
         private int MapVolumeToHandsetScale(int controlVolume)
         {
@@ -230,7 +230,7 @@ namespace Talrelia.SystemManager.AudioManager.ViewModel
             int minHandsetVolume = -5;
             int maxHandsetVolume = 29;
 
-            double handsetRange = maxHandsetVolume - minHandsetVolume + 1;
+            double handsetRange = maxHandsetVolume - minHandsetVolume;
             double controlRange = _loudspeaker.Maximum - _loudspeaker.Minimum;
             // Divides by zero range if Maximum equals Minimum.
             handsetVolume = minHandsetVolume + (int) (handsetRange * (controlVolume - _loudspeaker.Minimum) / controlRange);
