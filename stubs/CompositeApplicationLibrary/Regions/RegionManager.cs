@@ -46,7 +46,8 @@ namespace Microsoft.Practices.Composite.Regions
         }
 
         /// <summary>
-        /// Creates the views registered for a region that the host fills itself, such as a menu.
+        /// Creates the views registered for a region; the host calls it for a region that it
+        /// fills itself, such as a menu.
         /// </summary>
         public IEnumerable<object> GetContents(string regionName)
         {
@@ -112,13 +113,9 @@ namespace Microsoft.Practices.Composite.Regions
             }
             Region region = new Region(control);
             regionManager._regions.Add(regionName, region);
-            List<Func<object>> factories;
-            if (regionManager._registrations.TryGetValue(regionName, out factories))
+            foreach (object view in regionManager.GetContents(regionName))
             {
-                foreach (Func<object> factory in factories)
-                {
-                    region.Add(factory());
-                }
+                region.Add(view);
             }
         }
     }
