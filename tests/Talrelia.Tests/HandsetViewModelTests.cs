@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Talrelia.SystemManager.HandsetManager.ViewModel;
 using Xunit;
 
@@ -47,11 +48,14 @@ namespace Talrelia.Tests
         public void The_status_follows_the_connection()
         {
             HandsetViewModel handset = new HandsetViewModel();
+            List<string> changed = new List<string>();
+            handset.PropertyChanged += (sender, e) => changed.Add(e.PropertyName);
             Assert.Equal("Disconnected", handset.Status);
 
             handset.Connected = true;
 
             Assert.Equal("Connected", handset.Status);
+            Assert.Contains("Status", changed);
         }
     }
 }

@@ -35,7 +35,12 @@ namespace Talrelia.SystemManager.HandsetManager.View
 
         private void StartIndex_ValidationError(object sender, ValidationErrorEventArgs e)
         {
-            ((Control)sender).ToolTip = (string)e.Error.ErrorContent;
+            // A replaced error is removed after its successor is added, so the tooltip is only
+            // cleared once no error is left.
+            if (e.Action == ValidationErrorEventAction.Added)
+                ((Control)sender).ToolTip = (string)e.Error.ErrorContent;
+            else if (!Validation.GetHasError((Control)sender))
+                ((Control)sender).ToolTip = null;
         }
 
         private void Button_Click(object sender, RoutedEventArgs e)

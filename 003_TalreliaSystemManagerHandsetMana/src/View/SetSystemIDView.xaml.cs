@@ -49,14 +49,17 @@ namespace Talrelia.SystemManager.HandsetManager.View
 		}
 
 		/// <summary>
-		/// Sets the tooltip when we fail validation.
+		/// Sets the tooltip when we fail validation, and clears it once no error is left.
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <param name="e"></param>
 		private void SystemID_ValidationError(object sender, ValidationErrorEventArgs e)
 		{
 			// Set the tool to the validation error message.
-			((Control)sender).ToolTip = (string)e.Error.ErrorContent;
+			if (e.Action == ValidationErrorEventAction.Added)
+				((Control)sender).ToolTip = (string)e.Error.ErrorContent;
+			else if (!Validation.GetHasError((Control)sender))
+				((Control)sender).ToolTip = null;
 		}
 
 		/// <summary>

@@ -557,11 +557,17 @@ namespace Talrelia.SystemManager.HandsetManager.ViewModel
 
 		public void Dispose()
 		{
-			// Only the device status subscriptions are released here; the AlarmMode subscription
-			// taken in ConnectToHub is left in place.
+			// Releases the device status and AlarmMode subscriptions taken in ConnectToHub, and
+			// the proxy's handlers, so the hub no longer calls back into this object.
 			if (_handsetStatusProxy != null)
 			{
 				_handsetStatusProxy.UnsubscribeFromAllTopics();
+			}
+			if (_connectorManagementProxy != null)
+			{
+				_connectorManagementProxy.Faulted -= ConnectorMgmtProxy_Faulted;
+				_connectorManagementProxy.ServiceReconnected -= ConnectorMgmtProxy_ServiceReconnected;
+				_connectorManagementProxy.UnsubscribeFromAllTopics();
 			}
 		}
 

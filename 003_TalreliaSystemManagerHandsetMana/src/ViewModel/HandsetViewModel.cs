@@ -55,7 +55,8 @@ namespace Talrelia.SystemManager.HandsetManager.ViewModel
         public bool Connected
         {
             get { return _connected; }
-            set { _connected = value; OnPropertyChanged("Connected"); }
+            // Status is derived from the connection, so it is notified along with it.
+            set { _connected = value; OnPropertyChanged("Connected"); OnPropertyChanged("Status"); }
         }
 
         public int HandsetId
@@ -122,6 +123,7 @@ namespace Talrelia.SystemManager.HandsetManager.ViewModel
                 _duplicateIndex = value; 
                 OnPropertyChanged("HandsetIndexDisplay"); 
                 OnPropertyChanged("HandsetIndexBackground"); 
+                OnPropertyChanged("DuplicateIndex");
             }
         }
 
@@ -129,7 +131,7 @@ namespace Talrelia.SystemManager.HandsetManager.ViewModel
         {
             get { return _isCharging; }
             // CurrentmA is notified here because its getter depends on the charging state.
-            set { _isCharging = value; OnPropertyChanged("CurrentmA"); }
+            set { _isCharging = value; OnPropertyChanged("IsCharging"); OnPropertyChanged("CurrentmA"); }
         }
 
         public int? BatteryLevel

@@ -88,6 +88,11 @@ namespace Talrelia.SystemManager.HandsetManager.ViewModel
 			{
 				_startIndex = value;
 				OnPropertyChanged("StartIndex");
+				// The command's state depends on the start index, so it is re-queried.
+				if (reindexHandsetsCommand != null)
+				{
+					reindexHandsetsCommand.RaiseCanExecuteChanged();
+				}
 			}
 		}
 		#endregion
@@ -141,8 +146,8 @@ namespace Talrelia.SystemManager.HandsetManager.ViewModel
 		/// </summary>
 		private bool CanReindexHandsets(object param)
 		{
-			//Check that there is no threat of an index overflow.
-			if (StartIndex + Handsets.Count-1 <= maxHandsetIndex)
+			//Check that the hub was reached and that there is no threat of an index overflow.
+			if (_connectorManagementProxy != null && StartIndex + Handsets.Count-1 <= maxHandsetIndex)
 				return true;
 			return false;
 		}
@@ -179,11 +184,12 @@ namespace Talrelia.SystemManager.HandsetManager.ViewModel
 		#region IDisposable Members
 
 		/// <summary>
-		/// This fails if the proxy was never created in the constructor.
+		/// There is nothing to release if the proxy was never created in the constructor.
 		/// </summary>
 		public void Dispose()
 		{
-			_connectorManagementProxy.UnsubscribeFromAllTopics();
+			if (_connectorManagementProxy != null)
+				_connectorManagementProxy.UnsubscribeFromAllTopics();
 		}
 
 		#endregion

@@ -87,7 +87,10 @@ namespace Talrelia.SystemManager.HandsetManager.ViewModel
         public Int32 RadioChannel {
             get {return _radioChannel;}
             set { _radioChannel = value;
-                    OnPropertyChanged("RadioChannel");}
+                    OnPropertyChanged("RadioChannel");
+                    // The command's state depends on the channel, so it is re-queried.
+                    if (setRadioChannelCommand != null)
+                        setRadioChannelCommand.RaiseCanExecuteChanged();}
         }
 
         public ISetRadioChannelView View { get; set; }
@@ -149,11 +152,12 @@ namespace Talrelia.SystemManager.HandsetManager.ViewModel
 
         /// <summary>
         /// The cast is needed because UnsubscribeFromAllTopics is reached through the proxy's base
-        /// type.
+        /// type. There is nothing to release when the proxy was never created.
         /// </summary>
         public void Dispose()
         {
-            ((SubscriptionServiceProxyBase<IConnectorManagementSubscriptionService, IConnectorManagementEvents>)_connectorManagementProxy).UnsubscribeFromAllTopics();
+            if (_connectorManagementProxy != null)
+                ((SubscriptionServiceProxyBase<IConnectorManagementSubscriptionService, IConnectorManagementEvents>)_connectorManagementProxy).UnsubscribeFromAllTopics();
         }
 
         private void SetRadioChannel(object param)
@@ -167,8 +171,8 @@ namespace Talrelia.SystemManager.HandsetManager.ViewModel
         {
 
             // This is the same inclusive range as the validation indexer, and the two checks must
-            // be kept in step.
-            if ((RadioChannel >= minRadioChannel) && (RadioChannel <= maxRadioChannel))
+            // be kept in step. Without a proxy the hub was not reached, so nothing can be sent.
+            if (_connectorManagementProxy != null && (RadioChannel >= minRadioChannel) && (RadioChannel <= maxRadioChannel))
             {
                 return true;
             }

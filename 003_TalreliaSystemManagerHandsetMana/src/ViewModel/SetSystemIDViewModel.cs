@@ -48,8 +48,7 @@ namespace Talrelia.SystemManager.HandsetManager.ViewModel
 				View = view;
 				View.ViewModel = this;
 				// If the proxy constructor throws, the error is shown in a message box and the
-				// proxy field stays null, so a later Dispose or SetSystemID would throw a
-				// NullReferenceException.
+				// proxy field stays null, which keeps the command disabled.
 				_connectorManagementProxy = new ConnectorManagementProxy(this, "ConnectorManagement");
 				_eventAggregator = eventAggregator;
 			}
@@ -106,6 +105,11 @@ namespace Talrelia.SystemManager.HandsetManager.ViewModel
 			{
 				_systemID = value;
 				OnPropertyChanged("SystemID");
+				// The command's state depends on the ID, so it is re-queried.
+				if (setSystemIDCommand != null)
+				{
+					setSystemIDCommand.RaiseCanExecuteChanged();
+				}
 			}
 		}
 
@@ -168,7 +172,7 @@ namespace Talrelia.SystemManager.HandsetManager.ViewModel
 		/// </summary>
 		private bool CanSetSystemID(object param)
 		{
-			if (SystemID >= minSystemId && SystemID <= maxSystemId)
+			if (_connectorManagementProxy != null && SystemID >= minSystemId && SystemID <= maxSystemId)
 				return true;
 			return false;
 		}
@@ -206,12 +210,12 @@ namespace Talrelia.SystemManager.HandsetManager.ViewModel
 		#region IDisposable Members
 
 		/// <summary>
-		/// Unsubscribes the proxy from its topics. This throws if construction failed before the
-		/// proxy was created.
+		/// Unsubscribes the proxy from its topics, if construction got as far as creating it.
 		/// </summary>
 		public void Dispose()
 		{
-			_connectorManagementProxy.UnsubscribeFromAllTopics();
+			if (_connectorManagementProxy != null)
+				_connectorManagementProxy.UnsubscribeFromAllTopics();
 		}
 
 		#endregion
